@@ -89,11 +89,11 @@ namespace evrilix.Reporting
 
 			public void Set(TKey key, TValue value)
 			{
-					// The lookup runs outside the lock, so a missing key that several threads set
-					// at once can each add a node while the map keeps only the last one written.
-					if (_cacheMap.TryGetValue(key, out var cachedItem))
+					// The lookup and the update or insert happen under the one lock, so several
+					// threads that set the same missing key at once add a single node.
+					lock (_lock)
 					{
-							lock (_lock)
+							if (_cacheMap.TryGetValue(key, out var cachedItem))
 							{
 									_lruList.Remove(cachedItem);
 									// The node is reused rather than replaced, so the map entry
@@ -101,12 +101,9 @@ namespace evrilix.Reporting
 									cachedItem.Value = (key, value); // Update existing item
 									_lruList.AddFirst(cachedItem);
 							}
-					}
-					else
-					{
-							var newNode = new LinkedListNode<(TKey Key, TValue Value)>((key, value));
-							lock (_lock)
+							else
 							{
+									var newNode = new LinkedListNode<(TKey Key, TValue Value)>((key, value));
 									_lruList.AddFirst(newNode);
 									_cacheMap[key] = newNode;
 									// Runs after the insert, so a cache at capacity 3 that
