@@ -58,17 +58,17 @@ namespace evrilix.Reporting
 			/// <returns><c>true</c> if the key was found and removed; otherwise, <c>false</c>.</returns>
 			public bool TryRemove(TKey key, out TValue value)
 			{
-					// The map entry is removed before taking the lock, so only the thread that
-					// wins the removal unlinks the node from the list.
-					if (_cacheMap.TryRemove(key, out var node))
+					// The map entry is removed under the lock, so only the thread that wins the
+					// removal unlinks the node, and no eviction or Clear unlinks it in between.
+					lock (_lock)
 					{
-						lock (_lock)
+						if (_cacheMap.TryRemove(key, out var node))
 						{
 							_lruList.Remove(node); // Remove from LRU list
-						}
 
-						value = node.Value.Value;
-						return true;
+							value = node.Value.Value;
+							return true;
+						}
 					}
 
 					value = default;
@@ -124,19 +124,20 @@ namespace evrilix.Reporting
 			/// <returns><c>true</c> if the key was found; otherwise, <c>false</c>.</returns>
 			public bool TryGetValue(TKey key, out TValue value)
 			{
-					if (_cacheMap.TryGetValue(key, out var node))
+					// Lock the lookup and the reordering step, so an entry evicted or removed
+					// in between is not unlinked a second time
+					lock (_lock)
 					{
-						// Lock the reordering step
-						lock (_lock)
+						if (_cacheMap.TryGetValue(key, out var node))
 						{
 							// Removing and re-adding the node moves a read entry to the front, so
 							// reads also protect it from eviction.
 							_lruList.Remove(node);
 							_lruList.AddFirst(node); // Move to the front
-						}
 
-						value = node.Value.Value;
-						return true;
+							value = node.Value.Value;
+							return true;
+						}
 					}
 
 					value = default;

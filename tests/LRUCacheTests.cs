@@ -38,7 +38,7 @@ namespace evrilix.Reporting.Tests
 		}
 
 		[Fact]
-		public void ConcurrentSetsOfOneNewKeyLeaveNoStrayEntry()
+		public void ConcurrentSetsReadsAndRemovesKeepTheListWhole()
 		{
 			for (int round = 0; round < 500; round++)
 			{
@@ -58,6 +58,11 @@ namespace evrilix.Reporting.Tests
 				for (int key = 1; key <= 100; key++)
 					Assert.True(cache.TryGetValue(key, out _), "key " + key + " in round " + round);
 			}
+
+			var shared = new LRUCache<int, int>(1);
+			Parallel.Invoke(
+				() => { for (int i = 0; i < 1000000; i++) { shared.Set(0, i); shared.TryRemove(0, out _); } },
+				() => { for (int i = 0; i < 1000000; i++) { shared.TryGetValue(0, out _); shared.Clear(); } });
 		}
 	}
 }
