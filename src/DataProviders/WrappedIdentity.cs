@@ -28,11 +28,11 @@ namespace evrilix.Reporting.DataProviders
             _username = username;
             _password = password;
 
-            var x = _username.IndexOf('\\');
-            if (x != -1)
+            var separatorIndex = _username.IndexOf('\\');
+            if (separatorIndex != -1)
             {
-                _domain = _username.Substring(0, x);
-                _username = _username.Substring(x + 1);
+                _domain = _username.Substring(0, separatorIndex);
+                _username = _username.Substring(separatorIndex + 1);
             }
             else
             {
@@ -102,8 +102,7 @@ namespace evrilix.Reporting.DataProviders
         /// </summary>
         private static string GetWin32ErrorMessage(int errorCode)
         {
-            switch
-                (errorCode)
+            switch (errorCode)
             {
                 case 86:   // ERROR_INVALID_PASSWORD
                 case 1326: // ERROR_LOGON_FAILURE
