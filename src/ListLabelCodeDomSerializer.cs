@@ -4,7 +4,6 @@ using System.ComponentModel.Design.Serialization;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Reflection;
-using evrilix.Reporting;
 using System.Text;
 using evrilix.Reporting.Dom;
 
